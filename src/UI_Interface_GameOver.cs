@@ -1,0 +1,63 @@
+using SUIFW;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+//例子：
+public class UI_Interface_GameOver : BaseUIForm 
+{
+	
+	//————————————————UI界面渲染 流程 如下————————————————————
+	
+	//1》》首先渲染會觸發 Init 函數 ，可以在里面初始化UI界面的基础数据、还有赋值UIType.
+	public override void Init()
+	{
+		
+	}
+	
+	//类似Mono里面的Update方法，但注意：UI界面的刷新不要Update方法来one by one里面更新
+	public override void onUpdate()
+	{
+		
+	}
+
+	#region 2 刷新
+
+	//3》》 Init函数执行完毕之后，canvas挂载的脚本会触发 OpenUIForms 方法 即打开UIForm 
+	//挂载脚本加载UIForm
+	public override void Refresh()
+	{
+		CurrentUIType.UIForms_ShowMode = UIFormShowMode.Normal;
+		CurrentUIType.UIForms_Type = UIFormType.Normal;
+		CurrentUIType.UIForm_LucencyType = UIFormLucenyType.Lucency;
+		
+		
+		RigisterButtonObjectEvent("btn_1",(go)=>
+		{
+			Debug.Log("back");
+		});
+		RigisterButtonObjectEvent("btn_2",(go)=>
+		{
+			Debug.Log("restart!");
+		});
+	}
+	
+	//这里是刷新语言，建议对每一个UI界面 添加此方法
+	public override void RefreshLanguage()
+	{
+		var t_level = UnityHelper.GetTheChildNodeComponetScripts<Text>(this.gameObject, "t_1");
+
+		if (t_level != null)
+		{
+			t_level.text = Show(2);
+		}
+		var t_time = UnityHelper.GetTheChildNodeComponetScripts<Text>(this.gameObject, "t_2");
+
+		if (t_time != null)
+		{
+			t_time.text = Show(1);
+		}
+	}
+
+	#endregion
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+using SUIFW;
+public class UI_Interface_PopRewardNewYear : BaseUIForm
+{
+    public override void Init()
+    {
+        CurrentUIType.UIForms_ShowMode = UIFormShowMode.Normal;
+        CurrentUIType.UIForms_Type = UIFormType.PopUp;
+        CurrentUIType.UIForm_LucencyType = UIFormLucenyType.ImPenetrable;
+
+        this.RigisterButtonObjectEvent("btn_claim", (go) =>
+        {
+            CloseUIForm();
+
+        });
+    }
+    public override void onUpdate()
+    {
+    }
+    public override void Refresh()
+    {
+    }
+    public override void RefreshLanguage()
+    {
+    }
+}
