@@ -1,0 +1,7 @@
+public static class GL_NetworkReachability
+{
+    public static bool IsNetwork()
+    {
+        return true;
+    }
+}

@@ -1,0 +1,38 @@
+// Stands in for the Unity engine: UnityEngine.Component and UnityEngine.Behaviour.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject _gameObject;
+        internal bool _awoken;
+        internal bool _started;
+
+        public GameObject gameObject => _gameObject;
+
+        public Transform transform => _gameObject.transform;
+
+        internal override string GetName() => _gameObject.name;
+        internal override void SetName(string value) { _gameObject.name = value; }
+
+        public T GetComponent<T>() => _gameObject.GetComponent<T>();
+        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
+        public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
+        public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => _gameObject.GetComponentInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => _gameObject.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => _gameObject.GetComponentsInChildren<T>(includeInactive);
+    }
+
+    public class Behaviour : Component
+    {
+        bool _enabled = true;
+
+        public bool enabled
+        {
+            get => _enabled;
+            set => _enabled = value;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+// Stands in for the Unity engine: Renderer and SpriteRenderer (plain data holders).
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        bool _enabled = true;
+
+        public bool enabled
+        {
+            get => _enabled;
+            set => _enabled = value;
+        }
+    }
+
+    public sealed class SpriteRenderer : Renderer
+    {
+        Sprite _sprite;
+        Color _color = Color.white;
+        bool _flipX;
+
+        public Sprite sprite
+        {
+            get => _sprite;
+            set => _sprite = value;
+        }
+
+        public Color color
+        {
+            get => _color;
+            set => _color = value;
+        }
+
+        public bool flipX
+        {
+            get => _flipX;
+            set => _flipX = value;
+        }
+    }
+}

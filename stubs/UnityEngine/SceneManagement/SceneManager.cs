@@ -1,0 +1,7 @@
+// Stands in for the Unity engine: UnityEngine.SceneManagement (only named by a using; one scene here).
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+    }
+}
