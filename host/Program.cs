@@ -12,25 +12,34 @@ public static class Program
 
     public static void Main()
     {
+        Start();
+        string line;
+        while ((line = Console.ReadLine()) != null && Command(line)) { }
+    }
+
+    public static void Start()
+    {
         UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Game"));
         Frames(0.5f);
-        string line;
-        while ((line = Console.ReadLine()) != null)
+    }
+
+    /// <summary>Runs one input line; false on quit.</summary>
+    public static bool Command(string line)
+    {
+        string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return true;
+        string arg = words.Length > 1 ? words[1].Trim() : "";
+        switch (words[0])
         {
-            string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0) continue;
-            string arg = words.Length > 1 ? words[1].Trim() : "";
-            switch (words[0])
-            {
-                case "tap": Tap(arg); break;
-                case "touch": Touch(arg == "left" ? -1 : 1, false); break;
-                case "slide": Touch(arg == "left" ? -1 : 1, true); break;
-                case "wait": Frames(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
-                case "show": Show(); break;
-                case "quit": return;
-                default: Console.WriteLine("unknown command: " + line); break;
-            }
+            case "tap": Tap(arg); break;
+            case "touch": Touch(arg == "left" ? -1 : 1, false); break;
+            case "slide": Touch(arg == "left" ? -1 : 1, true); break;
+            case "wait": Frames(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "show": Show(); break;
+            case "quit": return false;
+            default: Console.WriteLine("unknown command: " + line); break;
         }
+        return true;
     }
 
     static void Frames(float seconds)

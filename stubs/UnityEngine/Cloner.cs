@@ -108,6 +108,14 @@ namespace UnityEngine
                 result = copy;
                 return true;
             }
+            if (value is UnityEventBase ev)
+            {
+                UnityEventBase copy = (UnityEventBase)New(type);
+                TryCopy(ev.m_PersistentCalls, map, out object calls);
+                copy.m_PersistentCalls = (List<UnityEventBase.PersistentCall>)calls;
+                result = copy;
+                return true;
+            }
             if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && !(value is Delegate) && !(value is UnityEventBase))
             {
                 object copy = New(type);

@@ -138,13 +138,15 @@ namespace UnityEngine
             List<(Collider2D, Collider2D)> entered = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
-                for (int j = i + 1; j < colliders.Count; j++)
+                if (bodies[i] == null) continue;
+                for (int j = 0; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if (a._gameObject == b._gameObject || bodies[i] == bodies[j]) continue;
+                    if (bodies[j] != null && j < i) continue;
                     if (!Overlap(a, b)) continue;
                     touching.Add((a, b));
-                    if (!_touching.Contains((a, b))) entered.Add((a, b));
+                    if (!_touching.Contains((a, b)) && !_touching.Contains((b, a))) entered.Add((a, b));
                 }
             }
             _touching = touching;

@@ -1,5 +1,7 @@
-// Stands in for the Unity engine: UnityEngine.Events (runtime listeners only).
+// Stands in for the Unity engine: UnityEngine.Events (runtime listeners and the calls set in the inspector).
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -9,6 +11,30 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
+        /// <summary>A call set in the inspector: a public method without arguments on the target's components.</summary>
+        [Serializable]
+        public class PersistentCall
+        {
+            public Object target;
+            public string method;
+        }
+
+        public List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        protected void InvokePersistent()
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                Component[] targets = call.target is GameObject go ? go.GetComponents<Component>() : new[] { (Component)call.target };
+                foreach (Component c in targets)
+                {
+                    MethodInfo m = c?.GetType().GetMethod(call.method, Type.EmptyTypes);
+                    if (m == null) continue;
+                    m.Invoke(c, null);
+                    break;
+                }
+            }
+        }
     }
 
     public class UnityEvent : UnityEventBase
@@ -21,6 +47,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent();
             foreach (UnityAction call in _calls.ToArray()) call();
         }
     }
@@ -35,6 +62,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent();
             foreach (UnityAction<T0> call in _calls.ToArray()) call(arg0);
         }
     }
