@@ -47,6 +47,31 @@ public sealed class Game : IDisposable
         return this;
     }
 
+    /// <summary>Home, then a classic run up to the first jump (the first game also asks for the control mode: taps).</summary>
+    public Game Play()
+    {
+        Home().Run("tap btn_classic", "tap btn_click", "wait 2");
+        Assert.Equal(EGameState.BeforeGame, GL_Game._instance.GameState);
+        return this;
+    }
+
+    public static int Row => GL_CoreData._instance._curGameData._rowNum;
+
+    public static float X => GL_Character._instance.transform.position.x;
+
+    /// <summary>The step of that row standing at that x, or null.</summary>
+    public static GL_Scene_Step Step(int row, float x) =>
+        GL_SceneData._instance.GetRowByNumber(row)?.GetComponentsInChildren<GL_Scene_Step>()
+            .FirstOrDefault(s => Mathf.Abs(s.transform.position.x - x) < 0.1f);
+
+    /// <summary>Puts a prop on the step the character lands on when it jumps that way.</summary>
+    public static GL_Scene_Props Put(EPropsType type, int side)
+    {
+        GL_Scene_Step step = Step(Row + 1, X + 2 * side);
+        GL_Game._instance.StepRefresh_Specific(step, type);
+        return step._props;
+    }
+
     public string Top => Program.OpenForms().Select(f => f.name).FirstOrDefault();
 
     public bool IsOpen(string form) => Program.OpenForms().Any(f => f.name == form);
