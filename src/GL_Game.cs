@@ -230,9 +230,9 @@ public class GL_Game : Mono_Singleton<GL_Game>
 
     public void GameInterfaceJump(EGameInterfaceJumpType type)
     {
-        UIManager.GetInstance().CloseUIForms("Gaming");
         if (type == EGameInterfaceJumpType.GameMain)
         {
+            UIManager.GetInstance().CloseUIForms("Gaming");
             GameState = EGameState.GameMain;
         }
         else

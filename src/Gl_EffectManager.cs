@@ -21,10 +21,8 @@ public class Gl_EffectManager : Mono_Singleton<Gl_EffectManager>
 
     public GL_Effect_Animator PlayEffectAnimator(GL_Effect_Animator effect, Transform follow, Vector3 pos, EDirection dir)
     {
-        GL_Effect_Animator target = Mono_Singleton<GL_ResourcePool>._instance.TakeObject(effect);
-        SetEffect(target, follow, pos);
+        GL_Effect_Animator target = (GL_Effect_Animator)PlayEffect(effect, follow, pos);
         target.transform.localScale = new Vector3(dir == EDirection.Left ? -1 : 1, 1, 1);
-        target.ResetUpdateTime();
         return target;
     }
 

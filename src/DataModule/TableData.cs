@@ -32,7 +32,10 @@ namespace DataModule
         public int RewardValue { get; set; }
     }
 
-    public class TableDailyTaskData : TableData
+    /// <summary>
+    /// 任务表的行 (每日任务与普通任务同列)
+    /// </summary>
+    public class TableTaskData : TableData
     {
         public int TaskType { get; set; }
         public int TaskTypeSupplement { get; set; }
@@ -44,16 +47,12 @@ namespace DataModule
         public int TaskRewardValue { get; set; }
     }
 
-    public class TableNormalTaskData : TableData
+    public class TableDailyTaskData : TableTaskData
     {
-        public int TaskType { get; set; }
-        public int TaskTypeSupplement { get; set; }
-        public int TaskRecordType { get; set; }
-        public int TaskRecordTypeSupplement { get; set; }
-        public int TaskRecordNumber { get; set; }
-        public int TaskDescription { get; set; }
-        public int TaskRewardType { get; set; }
-        public int TaskRewardValue { get; set; }
+    }
+
+    public class TableNormalTaskData : TableTaskData
+    {
     }
 
     /// <summary>

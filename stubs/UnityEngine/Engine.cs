@@ -75,8 +75,10 @@ namespace UnityEngine
         /// <summary>Destroys every scene object and forgets them, the pending work, time, input and loaded assets.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in _scene.ToArray())
-                if (go.transform._parent == null) Destroy(go);
+            // OnDestroy handlers may make new objects (a singleton asked for again): destroy those too.
+            for (int i = 0; i < 3; i++)
+                foreach (GameObject go in _scene.ToArray())
+                    if (!go._destroyed && go.transform._parent == null) Destroy(go);
             Detach();
             _scene.Clear();
             _coroutines.Clear();
