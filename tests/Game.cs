@@ -80,6 +80,17 @@ public sealed class Game : IDisposable
 
     public string Text(string node) => Program.FindOpenNode(node).GetComponent<UnityEngine.UI.Text>().text;
 
+    /// <summary>Runs the action with standard output captured; returns what was printed.</summary>
+    public static string Printed(Action action)
+    {
+        TextWriter old = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { action(); }
+        finally { Console.SetOut(old); }
+        return output.ToString();
+    }
+
     public static GL_CoreData Core => GL_CoreData._instance;
 
     public static ArchivedData_Character Saved => GL_CoreData._instance._archivedData_Character;

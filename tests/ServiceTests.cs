@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Facebook.Unity;
 using SUIFW;
@@ -11,17 +10,6 @@ public class ServiceTests
 {
     private static readonly string[] Products =
         { "no_ads", "unlock_animals", "unlock_accessories", "unlock_tails", "small_coins", "bundle_coins", "chest_coins" };
-
-    /// <summary>Runs the action with standard output captured; returns what was printed.</summary>
-    private static string Printed(Action action)
-    {
-        TextWriter old = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(old); }
-        return output.ToString();
-    }
 
     /// <summary>Taps the store's purchase button of that product (each sits under a node named as the product).</summary>
     private static void Buy(Game game, string product)
@@ -100,7 +88,7 @@ public class ServiceTests
     {
         SignInService.LogOut();
         using var game = new Game();
-        string printed = Printed(() =>
+        string printed = Game.Printed(() =>
         {
             // Logged in and the ranking loaded, then a classic run that falls off at the third jump.
             game.Home().Run("tap btn_items", "tap btn_connect", "tap btn_back", "wait 0.5", "tap btn_back");
@@ -130,13 +118,13 @@ public class ServiceTests
     }
 
     [Fact]
-    public void TheRateUsButtonOpensTheStoreReview()
+    public void TheWheelsGiftAdSpinsItWithoutItsPrice()
     {
         using var game = new Game();
         game.Home();
-        UI_Diplomats._instance.ShowUI("ScoreMark");
-        Assert.Contains("open store rating page", Printed(() => game.Run("tap btn_support")));
-        game.Run("tap btn_back");
-        Assert.False(game.IsOpen("ScoreMark"));
+        game.Run("tap btn_wheel", "tap btn_ad", "wait 4.5");
+        Assert.Single(Game.Saved._theDayGainReward);
+        Assert.True(Game.Saved._totalMoney >= 1000);
+        Assert.False(GL_WheelSurf._instance.IsShowWheelSurf);
     }
 }

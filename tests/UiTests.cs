@@ -1,28 +1,16 @@
 using System;
-using System.IO;
 using SUIFW;
 using UnityEngine;
 using Xunit;
 
 public class UiTests
 {
-    /// <summary>Runs the action with standard output captured; returns what was printed.</summary>
-    private static string Printed(Action action)
-    {
-        TextWriter old = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(old); }
-        return output.ToString();
-    }
-
     private static bool Shown(string node) => Program.FindOpenNode(node) != null;
 
     [Fact]
     public void EveryFormOpensFromStartWithoutAnError()
     {
-        string printed = Printed(() =>
+        string printed = Game.Printed(() =>
         {
             using var game = new Game();
             Assert.Equal("UserPolicy", game.Top);
