@@ -9,13 +9,7 @@ namespace SUIFW
     /// </summary>
     public abstract class BaseUIForm : MonoBehaviour
     {
-        private UIType _currentUIType = new UIType();
-
-        public UIType CurrentUIType
-        {
-            get { return _currentUIType; }
-            set { _currentUIType = value; }
-        }
+        public UIType CurrentUIType { get; } = new UIType();
 
         #region 生命周期
         public virtual void Init()

@@ -1,5 +1,5 @@
-// Stand-in for ProCamera2D's shake extension (Com.LuisPedroFonseca.ProCamera2D): it records the constant shake
-// asked for (no rendering).
+// Stand-in for ProCamera2D's shake extension (Com.LuisPedroFonseca.ProCamera2D): no camera is rendered here, so
+// there is nothing to shake.
 using UnityEngine;
 
 namespace Com.LuisPedroFonseca.ProCamera2D
@@ -9,33 +9,15 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         private static ProCamera2DShake _instance;
 
         /// <summary>The one in the scene, else a new GameObject with it.</summary>
-        public static ProCamera2DShake Instance
-        {
-            get
-            {
-                if (_instance == null)
-                {
-                    _instance = FindObjectOfType<ProCamera2DShake>();
-                }
-                if (_instance == null)
-                {
-                    _instance = new GameObject("ProCamera2DShake").AddComponent<ProCamera2DShake>();
-                }
-                return _instance;
-            }
-        }
-
-        /// <summary>The preset of the running constant shake, null when none.</summary>
-        public string ConstantShakePreset { get; private set; }
+        public static ProCamera2DShake Instance =>
+            _instance != null ? _instance : _instance = FindObjectOfType<ProCamera2DShake>() ?? new GameObject("ProCamera2DShake").AddComponent<ProCamera2DShake>();
 
         public void ConstantShake(string presetName)
         {
-            ConstantShakePreset = presetName;
         }
 
         public void StopConstantShaking(float duration = 0.3f)
         {
-            ConstantShakePreset = null;
         }
     }
 }

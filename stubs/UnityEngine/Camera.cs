@@ -4,7 +4,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         float _orthographicSize = 5;
-        bool _orthographic = true;
 
         /// <summary>The first enabled Camera on an active scene object.</summary>
         public static Camera main
@@ -19,12 +18,6 @@ namespace UnityEngine
                 }
                 return null;
             }
-        }
-
-        public bool orthographic
-        {
-            get => _orthographic;
-            set => _orthographic = value;
         }
 
         public float orthographicSize
@@ -47,9 +40,5 @@ namespace UnityEngine
             return new Vector3(c.x + (position.x - 0.5f) * 2 * HalfWidth, c.y + (position.y - 0.5f) * 2 * _orthographicSize, c.z + position.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
-        }
     }
 }

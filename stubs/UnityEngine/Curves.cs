@@ -18,12 +18,6 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys) { _keys = keys ?? new Keyframe[0]; }
 
-        public Keyframe[] keys
-        {
-            get => (Keyframe[])_keys.Clone();
-            set => _keys = value;
-        }
-
         /// <summary>Linear between keys, clamped to the end keys; an empty curve gives 0.</summary>
         public float Evaluate(float time)
         {

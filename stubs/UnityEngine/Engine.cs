@@ -13,11 +13,10 @@ namespace UnityEngine
         internal static readonly List<GameObject> _scene = new List<GameObject>();
         static readonly List<Coroutine> _coroutines = new List<Coroutine>();
         static readonly List<Transform> _detach = new List<Transform>();
-        static readonly List<KeyValuePair<Object, float>> _destroyLater = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<(Type, string), MethodInfo> _messages = new Dictionary<(Type, string), MethodInfo>();
         internal static int _frame;
 
-        /// <summary>One frame: time, Start, Update, coroutines, triggers, delayed Destroy.</summary>
+        /// <summary>One frame: time, Start, Update, coroutines, triggers.</summary>
         public static void Tick(float dt)
         {
             _frame++;
@@ -52,12 +51,6 @@ namespace UnityEngine
 
             Physics2D.StepTriggers();
 
-            foreach (KeyValuePair<Object, float> pair in _destroyLater.ToArray())
-            {
-                if (pair.Value > Time.time) continue;
-                _destroyLater.Remove(pair);
-                Destroy(pair.Key);
-            }
             Detach();
         }
 
@@ -82,7 +75,6 @@ namespace UnityEngine
             Detach();
             _scene.Clear();
             _coroutines.Clear();
-            _destroyLater.Clear();
             Physics2D.ResetTriggers();
             Resources.ClearCache();
             Input.SetMouse(false, Vector3.zero);
@@ -193,12 +185,6 @@ namespace UnityEngine
         {
             list.Add(t._gameObject);
             foreach (Transform child in t._children) CollectTree(child, list);
-        }
-
-        internal static void DestroyLater(Object obj, float t)
-        {
-            if (t <= 0) Destroy(obj);
-            else _destroyLater.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)

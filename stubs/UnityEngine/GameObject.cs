@@ -96,27 +96,23 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
             List<T> list = new List<T>();
-            Collect(transform, includeInactive, list, true);
+            Collect(transform, list, true);
             return list.Count > 0 ? list[0] : default;
         }
 
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> list = new List<T>();
-            Collect(transform, includeInactive, list, false);
+            Collect(transform, list, false);
             return list.ToArray();
         }
 
-        static bool Collect<T>(Transform t, bool includeInactive, List<T> list, bool firstOnly)
+        static bool Collect<T>(Transform t, List<T> list, bool firstOnly)
         {
-            if (!includeInactive && !t._gameObject.activeInHierarchy) return false;
+            if (!t._gameObject.activeInHierarchy) return false;
             foreach (Component c in t._gameObject._components)
             {
                 if (c is T found)
@@ -126,7 +122,7 @@ namespace UnityEngine
                 }
             }
             foreach (Transform child in t._children)
-                if (Collect(child, includeInactive, list, firstOnly)) return true;
+                if (Collect(child, list, firstOnly)) return true;
             return false;
         }
     }

@@ -22,7 +22,6 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) => button == 0 && _down;
         public static bool GetMouseButtonUp(int button) => button == 0 && _up;
-        public static bool GetMouseButton(int button) => button == 0 && _pressed;
         public static Vector3 mousePosition => _position;
     }
 }

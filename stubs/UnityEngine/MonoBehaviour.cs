@@ -8,7 +8,5 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine._finished = true; }
     }
 }

@@ -5,9 +5,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int _lastInstanceId;
 
-        int _instanceId = ++_lastInstanceId;
         string _name;
         internal bool _destroyed;
 
@@ -20,25 +18,17 @@ namespace UnityEngine
         internal virtual string GetName() => _name;
         internal virtual void SetName(string value) { _name = value; }
 
-        public int GetInstanceID() => _instanceId;
-
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, false);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent, true);
 
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
-        public static void Destroy(Object obj, float t) { Engine.DestroyLater(obj, t); }
-
-        public static void DontDestroyOnLoad(Object target) { }
-
         public static T FindObjectOfType<T>() where T : Object => Engine.FindObjectOfType<T>();
 
         internal Object CloneObject()
         {
-            Object copy = (Object)MemberwiseClone();
-            copy._instanceId = ++_lastInstanceId;
-            return copy;
+            return (Object)MemberwiseClone();
         }
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;

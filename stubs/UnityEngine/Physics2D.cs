@@ -36,18 +36,11 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         Vector2 _offset;
-        bool _isTrigger;
 
         public Vector2 offset
         {
             get => _offset;
             set => _offset = value;
-        }
-
-        public bool isTrigger
-        {
-            get => _isTrigger;
-            set => _isTrigger = value;
         }
 
         internal Vector2 Center => (Vector2)transform.position + (Vector2)Vector3.Scale(_offset, transform.lossyScale);
@@ -68,7 +61,7 @@ namespace UnityEngine
 
     public sealed class BoxCollider2D : Collider2D
     {
-        Vector2 _size = Vector2.one;
+        Vector2 _size = new Vector2(1, 1);
 
         public Vector2 size
         {

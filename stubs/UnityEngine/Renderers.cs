@@ -3,13 +3,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        bool _enabled = true;
-
-        public bool enabled
-        {
-            get => _enabled;
-            set => _enabled = value;
-        }
     }
 
     public sealed class SpriteRenderer : Renderer

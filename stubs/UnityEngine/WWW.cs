@@ -16,7 +16,6 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting => false;
-        public bool isDone => true;
         public string error => _error;
         public Texture2D texture => _texture;
 

@@ -43,8 +43,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { _calls.Add(call); }
 
-        public void RemoveListener(UnityAction call) { _calls.Remove(call); }
-
         public void Invoke()
         {
             InvokePersistent();
@@ -57,8 +55,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { _calls.Add(call); }
-
-        public void RemoveListener(UnityAction<T0> call) { _calls.Remove(call); }
 
         public void Invoke(T0 arg0)
         {
