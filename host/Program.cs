@@ -1,6 +1,6 @@
 // The start: does Unity's part on a phone. Loads the game's root prefab, runs frames at a fixed dt and
 // delivers the device's input from standard input, one command a line:
-//   tap NODE | touch left|right | slide left|right | wait SECONDS | show | quit
+//   tap NODE [N] | touch left|right | slide left|right | wait SECONDS | show | quit
 using System;
 using System.Collections.Generic;
 using SUIFW;
@@ -77,32 +77,29 @@ public static class Program
         for (int i = 0; i < t.childCount; i++) Collect(t.GetChild(i), forms);
     }
 
-    public static GameObject FindOpenNode(string name)
+    /// <summary>The index-th (0-based) active node of that name in the open forms, topmost form first.</summary>
+    public static GameObject FindOpenNode(string name, int index = 0)
     {
-        foreach (var form in OpenForms())
-        {
-            var node = Find(form.transform, name);
-            if (node != null) return node.gameObject;
-        }
-        return null;
+        var found = new List<Transform>();
+        foreach (var form in OpenForms()) Find(form.transform, name, found);
+        return index < found.Count ? found[index].gameObject : null;
     }
 
-    static Transform Find(Transform t, string name)
+    static void Find(Transform t, string name, List<Transform> found)
     {
-        if (!t.gameObject.activeInHierarchy) return null;
-        if (t.name == name) return t;
-        for (int i = 0; i < t.childCount; i++)
-        {
-            var found = Find(t.GetChild(i), name);
-            if (found != null) return found;
-        }
-        return null;
+        if (!t.gameObject.activeInHierarchy) return;
+        if (t.name == name) found.Add(t);
+        for (int i = 0; i < t.childCount; i++) Find(t.GetChild(i), name, found);
     }
 
-    static void Tap(string name)
+    // "NODE" or "NODE N": the N-th node of that name.
+    static void Tap(string arg)
     {
-        var node = FindOpenNode(name);
-        if (node == null) { Console.WriteLine("no open node " + name); return; }
+        int space = arg.LastIndexOf(' ');
+        int index = 0;
+        string name = space > 0 && int.TryParse(arg.Substring(space + 1), out index) ? arg.Substring(0, space) : arg;
+        var node = FindOpenNode(name, index);
+        if (node == null) { Console.WriteLine("no open node " + arg); return; }
         Engine.Click(node);
         Engine.Tick(Dt);
     }
@@ -117,5 +114,34 @@ public static class Program
                 if (!string.IsNullOrEmpty(text.text)) Console.WriteLine("  " + text.name + ": " + text.text);
             }
         }
+        EGameState state = GL_Game._instance.GameState;
+        if (state == EGameState.BeforeGame || state == EGameState.Playing || state == EGameState.Pause || state == EGameState.GameRevive) ShowTower();
     }
+
+    // Stands in for the renderer: the character, then the rows from about five above it down to the one below it,
+    // each with its steps' x (and the prop on a step) and the row's barrier.
+    static void ShowTower()
+    {
+        int row = GL_CoreData._instance._curGameData._rowNum;
+        GL_Character character = GL_Character._instance;
+        Console.WriteLine("[tower] row " + row + ", x " + X(character.transform) + ", " + character.CharacterState);
+        for (int r = row + 5; r >= row - 1; r--)
+        {
+            GL_Scene_Row sceneRow = GL_SceneData._instance.GetRowByNumber(r);
+            if (sceneRow == null) continue;
+            var steps = new List<string>();
+            foreach (GL_Scene_Step step in sceneRow._stepInfos)
+            {
+                if (step == null) continue;
+                bool hasProps = step._props != null && step._props.gameObject.activeInHierarchy;
+                steps.Add(X(step.transform) + (hasProps ? " " + step._props._propsType : ""));
+            }
+            string line = "  row " + r + ": " + string.Join(", ", steps);
+            GL_Scene_Barrier barrier = sceneRow._barrier;
+            if (barrier != null && barrier.gameObject.activeInHierarchy) line += " | " + barrier._barrierType + " at x " + X(barrier.transform);
+            Console.WriteLine(line);
+        }
+    }
+
+    static float X(Transform t) => Mathf.RoundToInt(t.position.x * 10) / 10f;
 }

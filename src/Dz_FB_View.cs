@@ -192,6 +192,13 @@ public class Dz_FB_View : Mono_Singleton<Dz_FB_View> {
         FB.FBGetFBFriendInGame(res =>
             {
                 List<Data_Ranking> _friendList11111 = new List<Data_Ranking>(); //存储邀请数据
+                foreach (Dictionary<string, object> friend in (List<object>)res.ResultDictionary["data"])
+                {
+                    Data_Ranking fD = new Data_Ranking();
+                    fD.name = friend["name"].ToString();
+                    fD.fbID = friend["id"].ToString();
+                    _friendList11111.Add(fD);
+                }
 
                 for (var i = 0; i < _friendList11111.Count; i++)
                 {

@@ -41,7 +41,7 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
     /// </summary>
     public void Open_Evaluate()
     {
-        Debug.Log("open store rating page");
+        Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.jumpgame");
     }
 
     private void CB_Loaded(string placement)
@@ -94,6 +94,10 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
                 Mono_Singleton<GL_Game>._instance.CharacterRevive();
                 break;
             case "Double":
+                if (Singleton<GL_CoreData>._instance._curGameData._doubleRewardNum > 0)
+                {
+                    break;
+                }
                 Singleton<GL_CoreData>._instance.GameSettlementDouble();
                 Singleton<GL_CoreData>._instance._curGameData.ChangeDoubleRewardNum();
                 break;

@@ -42,7 +42,7 @@ public sealed class Game : IDisposable
     /// <summary>Past the first start's forms (user policy, sign-in, tutorial hand) to the home screen.</summary>
     public Game Home()
     {
-        Run("tap btn_c2", "tap btn_c3", "tap btn_play", "tap root", "tap step_0");
+        Run("tap btn_play", "tap root", "tap step_0");
         Assert.Equal("Start", Top);
         return this;
     }

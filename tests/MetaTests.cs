@@ -37,6 +37,8 @@ public class MetaTests
         Assert.Equal("UserPolicy", game.Top);
         game.Run("tap btn_c2", "tap btn_c3", "tap btn_c2");
         Assert.False(Button("btn_play").interactable);
+        game.Run("tap btn_play");
+        Assert.True(game.IsOpen("UserPolicy"));            // refused with a box off
         game.Run("tap btn_c3");
         Assert.True(Button("btn_play").interactable);
         game.Run("tap btn_c1");
@@ -104,9 +106,10 @@ public class MetaTests
         GL_SkinManager._instance.UnlockHero(5, true);
         GL_SkinManager._instance.UnlockDecorate(2, true);
         GL_SkinManager._instance.UnlockTrail(1, true);
-        game.Run("tap btn_me");
+        game.Run("tap btn_me", "tap Cell_EditRole(Clone) 1", "tap Cell_EditRole(Clone) 1");  // cells: random, owned (0, 5), locked
         GameObject list = game.Form<UI_Interface_EditRole>("EditRole")._context;
-        Pick(game, list, 1);                                // cells: random, owned (0, 5), locked
+        Toggle[] cells = list.GetComponentsInChildren<Toggle>();
+        Assert.Same(cells[1], cells.Single(t => t.isOn));       // hero 5 (worn on unlocking) is off, a second tap keeps it on
         game.Run("tap btn_capEdit");
         Pick(game, list, 1);
         game.Run("tap btn_tailEdit");
@@ -231,6 +234,9 @@ public class MetaTests
         Assert.Equal(4, Skin._unlockHeadList.Count + Skin._unlockCapList.Count + Skin._unlockHeroList.Count);
         Assert.Equal("2000", game.Text("t_cost"));
         Assert.False(Button("btn_draw").interactable);
+        game.Run("tap btn_draw", "wait 4.5", "tap btn_back");  // greyed: no draw, and the form still closes
+        Assert.Equal(1, Game.Saved._slotsIndex);
+        Assert.False(game.IsOpen("LuckDraw"));
     }
 
     [Fact]
@@ -248,8 +254,8 @@ public class MetaTests
         Assert.Equal("BoxReward", game.Top);
         Assert.Equal(EItemQuality.Wooden, GL_BoxSystem._instance._boxList.Single().BoxType);
 
-        game.Run("tap btn_back", "tap btn_wheel", "tap btn_go");
-        Assert.False(game.IsOpen("LuckyWheel"));
+        game.Run("tap btn_back", "tap btn_wheel", "tap btn_go", "wait 4.5");
+        Assert.Equal(700, Money);
         Assert.Single(Game.Saved._theDayGainReward);
     }
 

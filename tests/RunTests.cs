@@ -104,8 +104,8 @@ public class RunTests
         Assert.Equal("+ 1", game.Text("t_goldNum"));
         Assert.Equal(1001, Game.Saved._totalMoney);
 
-        game.Run("tap btn_doubleReward");
-        Assert.Equal(1002, Game.Saved._totalMoney);
+        game.Run("tap btn_doubleReward", "tap btn_doubleReward");
+        Assert.Equal(1002, Game.Saved._totalMoney);          // once a run
         game.Run("tap root");
         Assert.True(game.IsOpen("Start"));
 
@@ -113,6 +113,10 @@ public class RunTests
         Assert.Equal(1002, Game.Saved._totalMoney);
         Assert.Equal(2, Game.Saved._bestScore);
         Assert.Equal(EItemQuality.Gold, Assert.Single(GL_BoxSystem._instance._boxList)._boxSimpleData._boxType);
+
+        UnityEngine.Random.InitState(2);                  // a box banked: boxes are placed by their tiers (rows 0-599)
+        game.Run("tap btn_play", "tap btn_classic", "wait 2");
+        Assert.True(game.IsOpen("Gaming"));
     }
 
     [Fact]

@@ -64,7 +64,10 @@ public class ServiceTests
     public void TheFirstFacebookLoginShowsTheRewardThenTheRankingLaterLoginsTheRanking()
     {
         SignInService.LogOut();
+        Environment.SetEnvironmentVariable("FB_FRIENDS", "a:Ann,b:Bob");
         using var game = new Game();
+        GL_ServerCommunication._instance.UploadScore("a", 40);
+        GL_ServerCommunication._instance.UploadScore("b", 25);
         game.Home().Run("tap btn_items", "tap btn_connect");
         Assert.Equal("FBReward", game.Top);
         Assert.False(Game.Saved._isFirstLoginFB);
@@ -73,7 +76,8 @@ public class ServiceTests
 
         game.Run("tap btn_back", "wait 0.5");
         Assert.Equal("Ranking", game.Top);
-        Assert.Equal(new[] { "1 Player 0" }, Rows(game));
+        Assert.Equal(new[] { "1 Ann 40", "2 Bob 25", "3 Player 0" }, Rows(game));
+        Environment.SetEnvironmentVariable("FB_FRIENDS", null);
 
         game.Run("tap btn_back");
         Dz_FB_View._instance.LogoutFB();

@@ -65,6 +65,16 @@ public class UiTests
     }
 
     [Fact]
+    public void RateUsOpensTheStorePage()
+    {
+        using var game = new Game();
+        game.Home();
+        UI_Diplomats._instance.ShowUI("ScoreMark");
+        string printed = Game.Printed(() => game.Run("tap btn_support"));
+        Assert.Contains("open url https://play.google.com/store/apps/details?id=com.example.jumpgame", printed);
+    }
+
+    [Fact]
     public void MusicAndSoundSwitchedOffStayOffAfterARestart()
     {
         using var game = new Game();

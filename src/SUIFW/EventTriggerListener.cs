@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace SUIFW
 {
@@ -23,6 +24,11 @@ namespace SUIFW
 
         public override void OnPointerClick(PointerEventData eventData)
         {
+            Selectable selectable = GetComponent<Selectable>();
+            if (selectable != null && !selectable.interactable)
+            {
+                return;
+            }
             if (onClick != null)
             {
                 onClick(gameObject);

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.Application (data folders).
+// Stands in for the Unity engine: UnityEngine.Application (data folders, OpenURL).
 using System;
 using System.IO;
 
@@ -20,6 +20,12 @@ namespace UnityEngine
                 Directory.CreateDirectory(dir);
                 return dir;
             }
+        }
+
+        /// <summary>There is no browser: prints the address.</summary>
+        public static void OpenURL(string url)
+        {
+            Console.WriteLine("open url " + url);
         }
     }
 }

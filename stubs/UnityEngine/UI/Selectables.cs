@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.UI Selectable, Button, Toggle and ScrollRect.
+// Stands in for the Unity engine: UnityEngine.UI Selectable, Button, Toggle, ToggleGroup and ScrollRect.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -37,18 +37,34 @@ namespace UnityEngine.UI
         }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
+        public ToggleGroup group;
         bool _isOn;
 
-        /// <summary>Setting a new value raises onValueChanged.</summary>
+        /// <summary>Setting a new value raises onValueChanged. In a group, turning one on turns the one that was on
+        /// off (its onValueChanged first), and the one that is on stays on.</summary>
         public bool isOn
         {
             get => _isOn;
             set
             {
-                if (_isOn == value) return;
+                if (_isOn == value || (!value && group != null && group._on == this)) return;
                 _isOn = value;
+                if (value && group != null) group.NotifyToggleOn(this);
                 onValueChanged.Invoke(value);
             }
+        }
+    }
+
+    /// <summary>At most one of its toggles is on; switching off is not allowed.</summary>
+    public class ToggleGroup : UIBehaviour
+    {
+        internal Toggle _on;
+
+        internal void NotifyToggleOn(Toggle toggle)
+        {
+            Toggle previous = _on;
+            _on = toggle;
+            if (previous != null && previous != toggle) previous.isOn = false;
         }
     }
 
