@@ -34,7 +34,10 @@ public static class Program
             case "tap": Tap(arg); break;
             case "touch": Touch(arg == "left" ? -1 : 1, false); break;
             case "slide": Touch(arg == "left" ? -1 : 1, true); break;
-            case "wait": Frames(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "wait":
+                if (float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds)) Frames(seconds);
+                else Console.WriteLine("bad command: " + line);
+                break;
             case "show": Show(); break;
             case "quit": return false;
             default: Console.WriteLine("unknown command: " + line); break;

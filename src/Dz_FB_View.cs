@@ -256,7 +256,7 @@ public class Dz_FB_View : Mono_Singleton<Dz_FB_View> {
         //这里先传id，因为不知道签名认证的日期格式
         GL_ServerCommunication._instance.FetchScores(ids, (obj) =>
         {
-            for (var i = 0; i < obj.data.Length; i++)
+            for (var i = 0; obj.data != null && i < obj.data.Length; i++)
             {
                 var platformid = obj.data[i].platformid;
                 Data_Ranking data = FindUserByFBID(platformid);
@@ -361,6 +361,11 @@ public class Dz_FB_View : Mono_Singleton<Dz_FB_View> {
                 action(sprite);
             }
         }
+        else if (action != null)
+        {
+            action(null);
+        }
+        www.Dispose();
     }
 
     /// <summary>

@@ -20,7 +20,7 @@ public class Dz_Scene_Ocean : Mono_Singleton<Dz_Scene_Ocean> {
     private float _timer = 0f;
 
     public void Init() {
-        childs = GetComponentsInChildren<Dz_Scene_OceanCell>();
+        childs = GetComponentsInChildren<Dz_Scene_OceanCell>(true);
         for (int i = 0; i < childs.Length; i++) {
             childs[i].Init(Random.Range(0, _delay));
         }

@@ -83,12 +83,14 @@ public class GL_Barrier_Dragon : GL_Scene_Barrier
                 nextPos = _left.x;
                 _dir = EDirection.Right;
                 _moveDir = _dir == EDirection.Left ? -1 : 1;
+                _endPos = _right;
             }
             else if (nextPos > _right.x)
             {
                 nextPos = _right.x;
                 _dir = EDirection.Left;
                 _moveDir = _dir == EDirection.Left ? -1 : 1;
+                _endPos = _left;
             }
 
             transform.position = new Vector3(nextPos, _left.y, _left.z);

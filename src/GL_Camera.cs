@@ -30,6 +30,7 @@ public class GL_Camera : Mono_Singleton<GL_Camera>
     private float _zoomAmount = -3;
     private float _zoomTime = 1f;
     private float _realZoomTime = 0;
+    private Coroutine _zoomCoroutine;
 
     public void Init()
     {
@@ -159,13 +160,13 @@ public class GL_Camera : Mono_Singleton<GL_Camera>
     public void TriggerCameraZoom(float time)
     {
         _realZoomTime = time;
-        StopCoroutine(CameraZoom());
-        StartCoroutine(CameraZoom());
+        if (_zoomCoroutine != null) StopCoroutine(_zoomCoroutine);
+        _zoomCoroutine = StartCoroutine(CameraZoom());
     }
 
     public void TriggerCameraZoomRemain(float time = 1f)
     {
-        StopCoroutine(CameraZoom());
+        if (_zoomCoroutine != null) StopCoroutine(_zoomCoroutine);
         float spawnHeight = _initialOrtographicSize - _proCamera.ScreenSizeInWorldCoordinates.y / 2;
         _proCamera.Zoom(spawnHeight, time, EaseType.EaseInOut);
     }

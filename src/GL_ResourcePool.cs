@@ -29,6 +29,7 @@ public class GL_ResourcePool : Mono_Singleton<GL_ResourcePool>
     public void SaveObject(GL_ObjectBase obj)
     {
         obj.gameObject.SetActive(false);
+        obj.transform.SetParent(transform);
         Stack<GL_ObjectBase> stack;
         if (!_poolDic.TryGetValue(obj._poolPrefab, out stack))
         {

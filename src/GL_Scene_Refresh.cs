@@ -134,21 +134,21 @@ public class GL_Scene_Refresh : Mono_Singleton<GL_Scene_Refresh> {
                 // 刷新变量
                 _curCreateRow += module._rowInfos.Length;
 
-                // 提前返回
+                // 提前结束
                 if (_curCreateRow > num) {
-                    return;
+                    break;
                 }
             } while (_curCreateRow < nowData._endRowNumber);
             _curArea = _curCreateRow / 100;
             index++;
-        } while (_moduleRefreshList.Count > index);
+        } while (_moduleRefreshList.Count > index && _curCreateRow <= num);
 
         for (int j = 1; j <= _curCreateRow; j++) {
             _rowIndexList.Add(j);
         }
 
         int bestCount = Singleton<GL_CoreData>._instance._archivedData_Character._bestScore;
-        if (bestCount > 1) {
+        if (bestCount > 1 && bestCount <= _curCreateRow) {
             SetRowRankTip(string.Empty, Singleton<GL_SceneData>._instance.GetRowByNumber(bestCount));
         }
         if (Mono_Singleton<Dz_FB_View>._instance.IsTotallyComplete) {
@@ -498,7 +498,7 @@ public class GL_Scene_Refresh : Mono_Singleton<GL_Scene_Refresh> {
             } while (tempY < 100);
             subRoot.transform.position = Vector3.up * i * 100;
             subRoot.transform.parent = root.transform;
-            _deadBlockList1.Add(subRoot);
+            _liveBlockList1.Add(subRoot);
         }
         for (int i = 0; i < 8; i++) {
             GameObject subRoot = new GameObject();

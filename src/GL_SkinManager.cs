@@ -301,11 +301,11 @@ public class GL_SkinManager : Singleton<GL_SkinManager>
     {
         if(_curEditType == EEditType.Trail)
         {
-            UnlockTrail(_curIndex);
+            UnlockTrail(_curIndex, true);
         }
         else if (_curEditType == EEditType.Decorate)
         {
-            UnlockDecorate(_curIndex);
+            UnlockDecorate(_curIndex, true);
         }
         else if (_curEditType == EEditType.Hero)
         {

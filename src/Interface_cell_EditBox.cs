@@ -47,7 +47,7 @@ public class UI_Interfacecell_EditBox : MonoBehaviour
             Toggle_Cell(true);
             if (clickAction != null)
                 clickAction();
-            toggle.isOn = true;
+            toggle.SetIsOnWithoutNotify(true);
         }
 
         if (_data.index < 0)

@@ -52,6 +52,7 @@ public class UI_InterfaceCell_LuckyWheel : MonoBehaviour
 
             case ERewardType.SkinDecorate:
                 _value.gameObject.SetActive(false);
+                _reward.transform.localScale = Vector3.one;
                 _reward.transform.localPosition = new Vector3(0f, -220f, 0);
                 break;
 

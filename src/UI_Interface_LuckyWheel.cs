@@ -167,8 +167,8 @@ public class UI_Interface_LuckyWheel : BaseUIForm
 
 
         bool isShow = Singleton<GL_WheelSurf>._instance.IsShowWheelSurf;
-        _btnAD.interactable = isShow;
-        _btnNormal.interactable = isShow;
+        _btnAD.interactable &= isShow;
+        _btnNormal.interactable &= isShow;
         
 
     }

@@ -117,6 +117,12 @@ public class RunTests
         UnityEngine.Random.InitState(2);                  // a box banked: boxes are placed by their tiers (rows 0-599)
         game.Run("tap btn_play", "tap btn_classic", "wait 2");
         Assert.True(game.IsOpen("Gaming"));
+
+        game.Restart();
+        Game.Saved._bestScore = 1500;                                          // a best beyond the tower's rows
+        GL_Scene_Refresh._instance._moduleRefreshList[2]._endRowNumber = 1101;  // a tower past the 1000-row limit
+        game.Run("tap btn_play", "tap btn_classic", "wait 2");
+        Assert.True(game.IsOpen("Gaming"));
     }
 
     [Fact]
@@ -126,6 +132,7 @@ public class RunTests
         game.Play();
         Jump(game, 1);
         Jump(game, -1); // no step at row 2, x=0
+        Assert.Contains(Dz_Scene_Ocean._instance.GetComponentsInChildren<Dz_Scene_OceanCell>(), c => c.transform.localPosition.y != 0); // the lava's waves move
         game.Run("wait 1");
         Assert.Equal("Relive", game.Top);
 
@@ -242,6 +249,13 @@ public class RunTests
         Assert.Equal(size - 3, Camera.main.orthographicSize, 1);
         game.Run("wait 4");
         Assert.Equal(size, Camera.main.orthographicSize, 1);
+
+        GL_Camera._instance.TriggerCameraZoom(5);   // a second smog while the first one's zoom waits: it zooms in fully
+        game.Run("wait 0.5");
+        float zoomed = Camera.main.orthographicSize;
+        GL_Camera._instance.TriggerCameraZoom(5);
+        game.Run("wait 1.1");
+        Assert.Equal(zoomed - 3, Camera.main.orthographicSize, 1);
     }
 
     [Fact]
@@ -282,7 +296,7 @@ public class RunTests
     [Fact]
     public void AChargeHeroFillsItsBarByJumpingAndThenReleasesABomb()
     {
-        using var game = new Game();
+        using var game = new Game(3);
         Play(game, EHeroType.ChargeBomb);
         Image fill = Program.FindOpenNode("fill").GetComponent<Image>();
         Climb(game, 16);

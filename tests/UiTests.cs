@@ -32,7 +32,9 @@ public class UiTests
                 game.Run("tap " + tap, "wait 0.5");
                 if (form != null) Assert.True(game.IsOpen(form), tap + " should show " + form);
             }
+            game.Run("wait x");
         });
+        Assert.Contains("bad command: wait x", printed);
         Assert.DoesNotContain("Error:", printed);
         Assert.DoesNotContain("no open node", printed);
     }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json;
 using UnityEngine;
 
@@ -35,7 +34,7 @@ namespace DataModule
 
         private static Dictionary<int, T> Load<T>() where T : TableData
         {
-            string json = File.ReadAllText(Application.dataPath + "/Resources/Data/" + typeof(T).Name + ".json");
+            string json = Resources.Load<TextAsset>("Data/" + typeof(T).Name).text;
             Dictionary<int, T> dic = new Dictionary<int, T>();
             foreach (T row in JsonSerializer.Deserialize<List<T>>(json))
             {

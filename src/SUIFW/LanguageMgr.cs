@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json;
 using UnityEngine;
 
@@ -17,7 +16,7 @@ namespace SUIFW
 
         private LanguageMgr()
         {
-            string text = File.ReadAllText(Application.dataPath + "/Resources/Data/Language.json");
+            string text = Resources.Load<TextAsset>("Data/Language").text;
             List<LanguageRow> rows = JsonSerializer.Deserialize<List<LanguageRow>>(text, new JsonSerializerOptions { IncludeFields = true });
             foreach (LanguageRow row in rows)
             {

@@ -99,20 +99,20 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             List<T> list = new List<T>();
-            Collect(transform, list, true);
+            Collect(transform, list, true, false);
             return list.Count > 0 ? list[0] : default;
         }
 
-        public T[] GetComponentsInChildren<T>()
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> list = new List<T>();
-            Collect(transform, list, false);
+            Collect(transform, list, false, includeInactive);
             return list.ToArray();
         }
 
-        static bool Collect<T>(Transform t, List<T> list, bool firstOnly)
+        static bool Collect<T>(Transform t, List<T> list, bool firstOnly, bool includeInactive)
         {
-            if (!t._gameObject.activeInHierarchy) return false;
+            if (!includeInactive && !t._gameObject.activeInHierarchy) return false;
             foreach (Component c in t._gameObject._components)
             {
                 if (c is T found)
@@ -122,7 +122,7 @@ namespace UnityEngine
                 }
             }
             foreach (Transform child in t._children)
-                if (Collect(child, list, firstOnly)) return true;
+                if (Collect(child, list, firstOnly, includeInactive)) return true;
             return false;
         }
     }

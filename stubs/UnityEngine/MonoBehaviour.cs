@@ -8,5 +8,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
+
+        public void StopCoroutine(Coroutine routine) { routine._finished = true; }
     }
 }

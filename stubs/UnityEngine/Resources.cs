@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: UnityEngine.Resources (prefab JSON files under <dataPath>/Resources; blank sprites).
+// Stands in for the Unity engine: UnityEngine.Resources (prefab JSON files under <dataPath>/Resources; blank sprites; .json text assets).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,10 +10,16 @@ namespace UnityEngine
         static readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
         static readonly Dictionary<string, Sprite> _sprites = new Dictionary<string, Sprite>();
 
-        /// <summary>Sprite: a blank placeholder named by the path; else the prefab's root GameObject or its component T; null if missing.</summary>
+        /// <summary>Sprite: a blank placeholder named by the path; TextAsset: the path's .json file; else the prefab's root
+        /// GameObject or its component T; null if missing.</summary>
         public static T Load<T>(string path) where T : Object
         {
             if (typeof(T) == typeof(Sprite)) return (T)(Object)LoadSprite(path);
+            if (typeof(T) == typeof(TextAsset))
+            {
+                string json = Path.Combine(Application.dataPath, "Resources", path + ".json");
+                return File.Exists(json) ? (T)(Object)new TextAsset(File.ReadAllText(json)) : null;
+            }
             GameObject root = LoadPrefab(path);
             if (root == null) return null;
             if (root is T asset) return asset;

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: Texture, Texture2D and Sprite (blank: the art is missing).
+// Stands in for the Unity engine: Texture, Texture2D and Sprite (blank: the art is missing), TextAsset.
 namespace UnityEngine
 {
     public class Texture : Object
@@ -23,5 +23,12 @@ namespace UnityEngine
         internal Sprite() { }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture.name };
+    }
+
+    public sealed class TextAsset : Object
+    {
+        internal TextAsset(string text) { this.text = text; }
+
+        public string text { get; }
     }
 }

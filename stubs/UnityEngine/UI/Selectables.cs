@@ -45,13 +45,17 @@ namespace UnityEngine.UI
         public bool isOn
         {
             get => _isOn;
-            set
-            {
-                if (_isOn == value || (!value && group != null && group._on == this)) return;
-                _isOn = value;
-                if (value && group != null) group.NotifyToggleOn(this);
-                onValueChanged.Invoke(value);
-            }
+            set => Set(value, true);
+        }
+
+        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
+
+        void Set(bool value, bool notify)
+        {
+            if (_isOn == value || (!value && group != null && group._on == this)) return;
+            _isOn = value;
+            if (value && group != null) group.NotifyToggleOn(this);
+            if (notify) onValueChanged.Invoke(value);
         }
     }
 
