@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 4: onboarding, dressing, boxes, draws, sign-in and quests (jobs.md §A 2-4, §C, §D 41-44).</summary>
+/// <summary>Onboarding, dressing, boxes, draws, sign-in and quests.</summary>
 public class MetaTests
 {
     static ArchivedData_Skin Skin => Game.Core._archivedData_Skin;
@@ -117,7 +117,7 @@ public class MetaTests
 
         game.Restart();
         Assert.Equal((0, 0, -1), (Skin._skinHeroIndex, Skin._skinCapIndex, Skin._skinHeadIndex));
-        Assert.Equal((EHeroType)0, GL_Character._instance._hero.HeroType);
+        Assert.Equal(EHeroType.None, GL_Character._instance._hero.HeroType);
         Assert.Equal(0, GL_SkinManager._instance._curSkinCapIndex);
         Assert.Contains(GL_SkinManager._instance._curSkinTrailIndex, Skin._unlockHeadList);
     }
@@ -157,7 +157,7 @@ public class MetaTests
         Pick(game, game.Form<UI_Interface_EditRole>("EditRole")._context, 2);   // hero 1, locked
         Assert.True(Button("btn_hero_trial").interactable);
         game.Run("tap btn_hero_trial");
-        Assert.Equal((EHeroType)1, GL_Character._instance._hero.HeroType);
+        Assert.Equal(EHeroType.AddCap, GL_Character._instance._hero.HeroType);
         Assert.Equal(0, Skin._skinHeroIndex);
         Assert.DoesNotContain(1, Skin._unlockHeroList);
     }

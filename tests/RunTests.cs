@@ -1,9 +1,8 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The run (jobs.md §B). Seed 1's level: see TESTS.md; seed 4 has row 2 at x=-4,4 (a gap at 0).
+// The run. Seed 4 has row 2 at x=-4,4 (a gap at 0).
 public class RunTests
 {
     static SCurrentGameData Run => Game.Core._curGameData;

@@ -1,4 +1,3 @@
-using System;
 using SUIFW;
 using UnityEngine;
 using Xunit;

@@ -116,7 +116,7 @@ namespace UnityEngine
                 result = copy;
                 return true;
             }
-            if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && !(value is Delegate) && !(value is UnityEventBase))
+            if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && !(value is Delegate))
             {
                 object copy = New(type);
                 map[value] = copy;

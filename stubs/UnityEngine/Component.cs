@@ -1,5 +1,4 @@
 // Stands in for the Unity engine: UnityEngine.Component and UnityEngine.Behaviour.
-using System;
 
 namespace UnityEngine
 {

@@ -1,5 +1,4 @@
 // Stands in for the Unity engine: UnityEngine.Resources (prefab JSON files under <dataPath>/Resources; blank sprites; .json text assets).
-using System;
 using System.Collections.Generic;
 using System.IO;
 
