@@ -75,13 +75,13 @@ public class UI_InterfaceCell_EditRole : MonoBehaviour
 
     private void RefreshTrailData(SSkinData skinData)
     {
-        SSkinTrailData trial = Singleton<GL_SkinManager>._instance.GetTrailData(skinData._id);
-        if (trial != null)
+        SSkinTrailData trail = Singleton<GL_SkinManager>._instance.GetTrailData(skinData._id);
+        if (trail != null)
         {
             Transform tran = SUIFW.UnityHelper.FindTheChildNode(gameObject, "img_context");
             if (tran != null)
             {
-                tran.GetComponent<Image>().overrideSprite = trial._sprite;
+                tran.GetComponent<Image>().overrideSprite = trail._sprite;
             }
         }
     }
@@ -99,9 +99,9 @@ public class UI_InterfaceCell_EditRole : MonoBehaviour
         }
     }
 
-    private void RefreshHeroData(SSkinData heroData)
+    private void RefreshHeroData(SSkinData skinData)
     {
-        SSkinHeroData hero = Singleton<GL_SkinManager>._instance.GetHeroData(heroData._id);
+        SSkinHeroData hero = Singleton<GL_SkinManager>._instance.GetHeroData(skinData._id);
         if (hero != null)
         {
             Transform tran = SUIFW.UnityHelper.FindTheChildNode(gameObject, "img_context");

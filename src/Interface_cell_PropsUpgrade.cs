@@ -167,8 +167,8 @@ public class UI_InterfaceCell_PropsUpgrade : MonoBehaviour
         Text t_value = UnityHelper.GetTheChildNodeComponetScripts<Text>(btn_upgrade.gameObject, "t_value");
         t_value.text = _data._money.ToString();
 
-        Image img_icon_silver1 = UnityHelper.GetTheChildNodeComponetScripts<Image>(btn_upgrade.gameObject, "img_icon_silver");
-        img_icon_silver1.gameObject.SetActive(!b);
+        Image img_icon_silver = UnityHelper.GetTheChildNodeComponetScripts<Image>(btn_upgrade.gameObject, "img_icon_silver");
+        img_icon_silver.gameObject.SetActive(!b);
     }
 
     private void SetLv(GameObject parent, bool isUpgrade, bool isBoost)

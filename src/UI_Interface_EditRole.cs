@@ -307,7 +307,7 @@ public class UI_Interface_EditRole : BaseUIForm {
                 if (tail_select != null) {
                     GameInvoke.UIInvoke(UIManager.GetInstance(), () => {
                         ScrollRect group = UnityHelper.GetTheChildNodeComponetScripts<ScrollRect>(gameObject, "group");
-                        SetSelectCellCenter(group, (RectTransform)_context.GetComponent<RectTransform>(), tail_select.GetComponent<RectTransform>());
+                        SetSelectCellCenter(group, _context.GetComponent<RectTransform>(), tail_select.GetComponent<RectTransform>());
                     }, 0.02f);
                 }
                 break;
@@ -343,7 +343,7 @@ public class UI_Interface_EditRole : BaseUIForm {
                 if (cap_select != null) {
                     GameInvoke.UIInvoke(UIManager.GetInstance(), () => {
                         ScrollRect group = UnityHelper.GetTheChildNodeComponetScripts<ScrollRect>(gameObject, "group");
-                        SetSelectCellCenter(group, (RectTransform)_context.GetComponent<RectTransform>(), cap_select.GetComponent<RectTransform>());
+                        SetSelectCellCenter(group, _context.GetComponent<RectTransform>(), cap_select.GetComponent<RectTransform>());
                         Debug.Log("invoke!!!");
 
                     }, 0.02f);
@@ -384,7 +384,7 @@ public class UI_Interface_EditRole : BaseUIForm {
                 if (hero_select != null) {
                     GameInvoke.UIInvoke(UIManager.GetInstance(), () => {
                         ScrollRect group = UnityHelper.GetTheChildNodeComponetScripts<ScrollRect>(gameObject, "group");
-                        SetSelectCellCenter(group, (RectTransform)_context.GetComponent<RectTransform>(), hero_select.GetComponent<RectTransform>());
+                        SetSelectCellCenter(group, _context.GetComponent<RectTransform>(), hero_select.GetComponent<RectTransform>());
                     }, 0.02f);
                 }
 

@@ -88,8 +88,7 @@ public class UI_Interface_FBReward : BaseUIForm
 
 	public override void InitData(object data)
 	{
-		var t = data as Data_FBReward;
-		_data = t;
+		_data = data as Data_FBReward;
 	}
 }
 

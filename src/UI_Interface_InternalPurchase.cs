@@ -50,8 +50,8 @@ public class UI_Interface_InternalPurchase : BaseUIForm
 						case 5:iap = "bundle_coins";break;
 						case 6:iap = "chest_coins";break;
 					}
-					Transform xxx = _context.GetChild(i);
-					var btn = UnityHelper.GetTheChildNodeComponetScripts<Button>(xxx.gameObject, "btn");
+					Transform cell = _context.GetChild(i);
+					var btn = UnityHelper.GetTheChildNodeComponetScripts<Button>(cell.gameObject, "btn");
 					btn.onClick.AddListener(() =>
 					{
 						Debug.Log(iap);

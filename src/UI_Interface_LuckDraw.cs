@@ -149,8 +149,8 @@ public class UI_Interface_LuckDraw : BaseUIForm
 
         while (timer <= endTime)
         {
-            var index = _CurveTimesV.Evaluate(timer);
-            curValue = Mathf.Lerp(startValue, finallyValue, index);
+            float progress = _CurveTimesV.Evaluate(timer);
+            curValue = Mathf.Lerp(startValue, finallyValue, progress);
             rect.anchoredPosition = new Vector2(0, curValue % _dis);
             timer += Time.deltaTime;
             

@@ -326,8 +326,8 @@ public class UI_Interface_LuckyWheel : BaseUIForm
 
         while (timer <= endTime)
         {
-            float ost = _curveWheel3.Evaluate(timer);
-            var v = Mathf.Lerp(_lastValue, finallyValue, ost);
+            float progress = _curveWheel3.Evaluate(timer);
+            var v = Mathf.Lerp(_lastValue, finallyValue, progress);
             _wheel.eulerAngles = new Vector3(0, 0, v);
 
             timer += Time.deltaTime;

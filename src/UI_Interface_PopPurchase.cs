@@ -21,8 +21,6 @@ public class UI_Interface_PopPurchase : BaseUIForm
         });
     }
 
-    private static EventTriggerListener.VoidDelegate em;
-
     public override void onUpdate()
     {
     }

@@ -40,7 +40,6 @@ public class UI_Interface_QuestReward : BaseUIForm
     public override void InitData(object data)
     {
         base.InitData(data);
-        Sprite sp = data as Sprite;
-        _saveSp = sp;
+        _saveSp = data as Sprite;
     }
 }

@@ -229,14 +229,14 @@ public class UI_Interface_Start : BaseUIForm
 
     private void RefreshPrize()
     {
-        Transform img_prize = UnityHelper.FindTheChildNode(gameObject, "btn_prize");
+        Transform btn_prize = UnityHelper.FindTheChildNode(gameObject, "btn_prize");
         if (this.IsShowPrize())
         {
-            img_prize.gameObject.SetActive(true);
+            btn_prize.gameObject.SetActive(true);
         }
         else
         {
-            img_prize.gameObject.SetActive(false);
+            btn_prize.gameObject.SetActive(false);
         }
     }
 
@@ -262,8 +262,7 @@ public class UI_Interface_Start : BaseUIForm
 
     public bool IsShowPrize()
     {
-        bool adLoading = !GL_CoreData._instance._isOpenGift;
-        return adLoading;
+        return !GL_CoreData._instance._isOpenGift;
     }
 
     private void RefreshMeView()
