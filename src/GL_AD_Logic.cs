@@ -20,11 +20,11 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
     }
 
     /// <summary>
-    /// 广告是否可播放, n > 0 时未加载则开始加载
+    /// 广告是否可播放, preload > 0 时未加载则开始加载
     /// </summary>
-    public bool IsAvailableAD(string placement, int n = 0)
+    public bool IsAvailableAD(string placement, int preload = 0)
     {
-        if (n > 0)
+        if (preload > 0)
         {
             return PreloadAvailableAD(placement);
         }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// 特效: 播放 _life 秒后回收 (_life <= 0: 直到 Resource_Destory)
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// 跳跃拖尾特效 (_isLoop: 一直跟随主角)
 /// </summary>
