@@ -7,7 +7,7 @@ using UnityEngine;
 public class Dz_FB_View : Mono_Singleton<Dz_FB_View> {
     public string _selfID;
     private bool _isLoadingAvatorComplete_self = false;
-    private bool __isLoadingAvatorComplete_friends = false;
+    private bool _isLoadingAvatorComplete_friends = false;
     private bool _isLoadingUserComplete_self = false;
     private bool _isLoadingUserComplete_friends = false;
     private bool _isLoadingScoreComplete = false;
@@ -22,7 +22,7 @@ public class Dz_FB_View : Mono_Singleton<Dz_FB_View> {
 
     private bool IsLoadingUserComplete =>
         _isLoadingUserComplete_friends && _isLoadingUserComplete_self && _isLoadingAvatorComplete_self &&
-        __isLoadingAvatorComplete_friends;
+        _isLoadingAvatorComplete_friends;
 
     private bool IsLoadingScoreComplete => IsLoadingUserComplete && _isLoadingScoreComplete;
     public bool IsTotallyComplete => IsLoadingScoreComplete && _isSortScoreComplete;
@@ -97,29 +97,29 @@ public class Dz_FB_View : Mono_Singleton<Dz_FB_View> {
         Clear();
         _isLoadingUserComplete_self = true;
         _isLoadingAvatorComplete_self = true;
-        List<Data_Ranking> _friendList11111 = new List<Data_Ranking>(); //存储邀请数据
+        List<Data_Ranking> friendList = new List<Data_Ranking>(); //存储邀请数据
         Data_Ranking fD = new Data_Ranking();
         fD.name = "t1";
         fD.fbID = "t1";
-        _friendList11111.Add(fD);
+        friendList.Add(fD);
 
         Data_Ranking fD2 = new Data_Ranking();
         fD2.name = "t2";
         fD2.fbID = "t2";
-        _friendList11111.Add(fD2);
+        friendList.Add(fD2);
 
         Data_Ranking fD3 = new Data_Ranking();
         fD3.name = "t3";
         fD3.fbID = "t3";
-        _friendList11111.Add(fD3);
+        friendList.Add(fD3);
 
 
-        for (var i = 0; i < _friendList11111.Count; i++)
+        for (var i = 0; i < friendList.Count; i++)
         {
-            _rankingList.Add(_friendList11111[i]);
+            _rankingList.Add(friendList[i]);
         }
         _isLoadingUserComplete_friends = true;
-        __isLoadingAvatorComplete_friends = true;
+        _isLoadingAvatorComplete_friends = true;
         //获取所有人的分数
         StartCoroutine(GetAllUsersScore());
         //排序
@@ -191,22 +191,22 @@ public class Dz_FB_View : Mono_Singleton<Dz_FB_View> {
     {
         FB.FBGetFBFriendInGame(res =>
             {
-                List<Data_Ranking> _friendList11111 = new List<Data_Ranking>(); //存储邀请数据
+                List<Data_Ranking> friendList = new List<Data_Ranking>(); //存储邀请数据
                 foreach (Dictionary<string, object> friend in (List<object>)res.ResultDictionary["data"])
                 {
                     Data_Ranking fD = new Data_Ranking();
                     fD.name = friend["name"].ToString();
                     fD.fbID = friend["id"].ToString();
-                    _friendList11111.Add(fD);
+                    friendList.Add(fD);
                 }
 
-                for (var i = 0; i < _friendList11111.Count; i++)
+                for (var i = 0; i < friendList.Count; i++)
                 {
-                    _rankingList.Add(_friendList11111[i]);
+                    _rankingList.Add(friendList[i]);
                 }
 
                 _isLoadingUserComplete_friends = true;
-                __isLoadingAvatorComplete_friends = true;
+                _isLoadingAvatorComplete_friends = true;
             }
         );
     }
@@ -375,7 +375,7 @@ public class Dz_FB_View : Mono_Singleton<Dz_FB_View> {
     {
         _rankingList.Clear();
         _isLoadingAvatorComplete_self = false;
-        __isLoadingAvatorComplete_friends = false;
+        _isLoadingAvatorComplete_friends = false;
         _isLoadingUserComplete_self = false;
         _isLoadingUserComplete_friends = false;
         _isLoadingScoreComplete = false;

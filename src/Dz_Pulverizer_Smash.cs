@@ -12,7 +12,7 @@ public class Dz_Pulverizer_Smash : MonoBehaviour
     {
         _data = data;
         transform.position = _data._smashBornVec3;
-        GetComponentInChildren<SpriteRenderer>().flipX = _data._smashDir == ESmashDir.left ? true : false;
+        GetComponentInChildren<SpriteRenderer>().flipX = _data._smashDir == EDirection.Left ? true : false;
         _dis = Vector3.Distance(_data._smashBornVec3, _data._smashEndVec3);
         _timer = 0;
     }

@@ -7,8 +7,8 @@ public class Dz_Scene_ControlMode : MonoBehaviour {
         var trans_touch = this.gameObject.transform.Find("touch");
         var trans_slide = this.gameObject.transform.Find("slide");
 
-        bool turple = GL_CoreData._instance._inputType == EInputType.Click;
-        trans_touch.gameObject.SetActive(turple);
-        trans_slide.gameObject.SetActive(!turple);
+        bool isClickMode = GL_CoreData._instance._inputType == EInputType.Click;
+        trans_touch.gameObject.SetActive(isClickMode);
+        trans_slide.gameObject.SetActive(!isClickMode);
     }
 }

@@ -90,12 +90,6 @@ public enum EDirection
     None,
 }
 
-// compared with an EDirection (Data_Pulverizer._smashDir)
-public static class ESmashDir
-{
-    public const EDirection left = EDirection.Left;
-}
-
 // cast from the hero table ID
 public enum EHeroType
 {

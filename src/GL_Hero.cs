@@ -205,9 +205,9 @@ public class GL_Hero
                 return;
         }
 
-        GL_Scene_Props a = Mono_Singleton<GL_Scene_Refresh>._instance.GetPrefabByType(type);
-        a.State = EPropsState.born;
-        Mono_Singleton<GL_Character>._instance.PropsRelease(a);
+        GL_Scene_Props props = Mono_Singleton<GL_Scene_Refresh>._instance.GetPrefabByType(type);
+        props.State = EPropsState.born;
+        Mono_Singleton<GL_Character>._instance.PropsRelease(props);
     }
 
     public EHeroType HeroType

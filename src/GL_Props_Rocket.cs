@@ -19,7 +19,7 @@ public class GL_Props_Rocket : GL_Scene_Props
     private float stepLength;
     private float _stepLength;
     private int _tempRow;
-    private int num;
+    private int _passedRows;
     #endregion
     protected override void Init_Self()
     {
@@ -56,11 +56,11 @@ public class GL_Props_Rocket : GL_Scene_Props
                         {
                             timer += dt;
 
-                            num = (int)(timer / stepLength);
-                            if (_tempRow != num && num < changeLayer)
+                            _passedRows = (int)(timer / stepLength);
+                            if (_tempRow != _passedRows && _passedRows < changeLayer)
                             {
-                                GL_CoreData._instance._curGameData.ChangeRowNum(num - _tempRow);
-                                _tempRow = num;
+                                GL_CoreData._instance._curGameData.ChangeRowNum(_passedRows - _tempRow);
+                                _tempRow = _passedRows;
                             }
                             GL_Character._instance.transform.position = Vector3.Lerp(startPos, endPos, timer / allTimer);
                         }

@@ -41,9 +41,9 @@ public class GL_Props_Spikeweed : GL_Scene_Props
             State = EPropsState.destory;
             if (!Mono_Singleton<GL_Character>._instance._hero._isImmunitySpikeweed)
             {
-                bool _hited = GL_CoreData._instance._curGameData.ChangeCapNum(-1);
+                bool isNormalLoss = GL_CoreData._instance._curGameData.ChangeCapNum(-1);
                 Mono_Singleton<Gl_EffectManager>._instance.PlayEffect(Mono_Singleton<GL_Character>._instance._barrierBoom, null, transform.position);
-                if (!_hited)
+                if (!isNormalLoss)
                 {
                     Mono_Singleton<GL_Camera>._instance.TriggerCameraWhiteScreen();
                 }

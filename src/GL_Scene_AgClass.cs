@@ -226,9 +226,7 @@ public class GL_Scene_Row : MonoBehaviour
 
         if(_realRowNumber % 10 ==0)
         {
-			var tip = GL_Scene_Refresh._instance.SetRowNumTip(_realRowNumber, this);
-
-			_numTip = tip;
+			_numTip = GL_Scene_Refresh._instance.SetRowNumTip(_realRowNumber, this);
         }
     }
 

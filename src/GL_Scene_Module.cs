@@ -37,9 +37,9 @@ public class GL_Scene_Module: GL_ObjectBase {
 
     public bool CheckUpward(int moduleRowNumber, int stepNumber, ESceneUpwardCheckType type) {
         if (moduleRowNumber + 1 == _rowInfos.Length) {
-            var dd = Singleton<GL_SceneData>._instance.GetRowByNumber(_moduleEndRow + 1);
-            if (dd != null) {
-                return dd.CheckCurRow(stepNumber, type);
+            var nextRow = Singleton<GL_SceneData>._instance.GetRowByNumber(_moduleEndRow + 1);
+            if (nextRow != null) {
+                return nextRow.CheckCurRow(stepNumber, type);
             }
             return false;
         }

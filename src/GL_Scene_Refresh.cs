@@ -176,10 +176,10 @@ public class GL_Scene_Refresh : Mono_Singleton<GL_Scene_Refresh> {
             }
             number = UnityEngine.Random.Range(nowData._minNumber, nowData._maxNumber);
             for (int i = 0; i < number; i++) {
-                GL_Scene_Step nowStep_1 = CalculateRandomStep(nowData._start, nowData._end);
-                if (nowStep_1 != null) {
+                GL_Scene_Step step = CalculateRandomStep(nowData._start, nowData._end);
+                if (step != null) {
                     // 每个台阶进行刷新
-                    StepRefreshProps(nowStep_1, nowData._type);
+                    StepRefreshProps(step, nowData._type);
                 }
             }
         }
@@ -206,10 +206,10 @@ public class GL_Scene_Refresh : Mono_Singleton<GL_Scene_Refresh> {
                 }
                 num -= number;
                 for (int i = 0; i < number; i++) {
-                    GL_Scene_Step nowStep_1 = CalculateRandomStep(nowData._start, nowData._end);
-                    if (nowStep_1 != null) {
+                    GL_Scene_Step step = CalculateRandomStep(nowData._start, nowData._end);
+                    if (step != null) {
                         // 每个台阶进行刷新
-                        StepRefreshProps(nowStep_1, nowData._type);
+                        StepRefreshProps(step, nowData._type);
                     }
                 }
             }
@@ -225,11 +225,11 @@ public class GL_Scene_Refresh : Mono_Singleton<GL_Scene_Refresh> {
             step.SetProps(null);
         }
 
-        GL_Scene_Props df_data = GetPrefabByType(type);
+        GL_Scene_Props props = GetPrefabByType(type);
         if (step.IsCanRefreshProps) {
-            df_data = Mono_Singleton<GL_ResourcePool>._instance.TakeObject(df_data);
-            step.RefreshProps(df_data);
-            Singleton<GL_SceneData>._instance.AddProps(df_data);
+            props = Mono_Singleton<GL_ResourcePool>._instance.TakeObject(props);
+            step.RefreshProps(props);
+            Singleton<GL_SceneData>._instance.AddProps(props);
         }
     }
 
@@ -237,8 +237,7 @@ public class GL_Scene_Refresh : Mono_Singleton<GL_Scene_Refresh> {
     /// 刷新火箭-特殊情况使用
     /// </summary>
     public GL_Scene_Props RefreshRocket_Special() {
-        GL_Scene_Props nowProps = GetPrefabByType(EPropsType.Rocket);
-        return nowProps;
+        return GetPrefabByType(EPropsType.Rocket);
     }
 
     /// <summary>
@@ -521,16 +520,16 @@ public class GL_Scene_Refresh : Mono_Singleton<GL_Scene_Refresh> {
     public void RefreshBlock() {
         var list = new List<int>() { 0, 1, 2, 3 };
         foreach (var item in _liveBlockList1) {
-            int dd = list[UnityEngine.Random.Range(0, list.Count)];
-            item.transform.position = Vector3.up * 100 * dd;
-            list.Remove(dd);
+            int band = list[UnityEngine.Random.Range(0, list.Count)];
+            item.transform.position = Vector3.up * 100 * band;
+            list.Remove(band);
         }
 
         list = new List<int>() { 0, 1, 2, 3, 4, 5, 6, 7 };
         foreach (var item in _liveBlockList2) {
-            int dd = list[UnityEngine.Random.Range(0, list.Count)];
-            item.transform.position = Vector3.up * 100 * dd;
-            list.Remove(dd);
+            int band = list[UnityEngine.Random.Range(0, list.Count)];
+            item.transform.position = Vector3.up * 100 * band;
+            list.Remove(band);
         }
     }
 }

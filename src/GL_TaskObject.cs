@@ -223,8 +223,7 @@ public class GL_Task_EludeBarrier : GL_Task
     }
     private int GetActuallyValue(SCurrentGameData curGameData)
     {
-        int value = 0;
-        return value;
+        return 0;
     }
 }
 

@@ -37,7 +37,7 @@ public class GL_TaskSystem : Singleton<GL_TaskSystem>
         {
             foreach (var taskInfo in archivedData._dailyTaskList)
             {
-                TableDailyTaskData tableInfo = GameDataTable.GetTableDailyTaskData((int) taskInfo._id);
+                TableDailyTaskData tableInfo = GameDataTable.GetTableDailyTaskData(taskInfo._id);
                 GL_Task task = CrearteTask((ETaskType) tableInfo.TaskType);
                 if (task != null)
                 {
@@ -55,13 +55,13 @@ public class GL_TaskSystem : Singleton<GL_TaskSystem>
         //进入生成普通任务
         foreach (var taskInfo in archivedData._normalTaskList)
         {
-            TableNormalTaskData tableInfo = GameDataTable.GetTableNormalTaskData((int) taskInfo._id);
+            TableNormalTaskData tableInfo = GameDataTable.GetTableNormalTaskData(taskInfo._id);
             GL_Task task = CrearteTask((ETaskType) tableInfo.TaskType);
             if (task != null)
             {
                 int keyID = -1;
                 int nextID = -1;
-                CalculateNextTask((int) taskInfo._id, ref keyID, ref nextID); //为了解析出下一个任务
+                CalculateNextTask(taskInfo._id, ref keyID, ref nextID); //为了解析出下一个任务
                 task.InitNormal(tableInfo, taskInfo, keyID, nextID);
                 task._taskIndex = _taskIndex;
                 _taskIndex++;
@@ -112,9 +112,9 @@ public class GL_TaskSystem : Singleton<GL_TaskSystem>
 
         for (int i = 0; i < 3; i++)
         {
-            int getRadomCount = list[UnityEngine.Random.Range(0, list.Count)];
+            int taskId = list[UnityEngine.Random.Range(0, list.Count)];
             STaskSimpleData taskArchivedData = new STaskSimpleData();
-            taskArchivedData._id = getRadomCount;
+            taskArchivedData._id = taskId;
             Singleton<GL_CoreData>._instance._archivedData_Task._dailyTaskList.Add(taskArchivedData);
 
             TableDailyTaskData tableInfo = GameDataTable.GetTableDailyTaskData(taskArchivedData._id);
@@ -129,7 +129,7 @@ public class GL_TaskSystem : Singleton<GL_TaskSystem>
                 Debug.LogError("~~~每日任务ID未找到: " + taskArchivedData._id);
             }
 
-            list.Remove(getRadomCount);
+            list.Remove(taskId);
         }
 
         Singleton<GL_CoreData>._instance.SaveData_Task();
@@ -171,20 +171,20 @@ public class GL_TaskSystem : Singleton<GL_TaskSystem>
     //通过表格解析任务线并记录首任务
     private void ParseTaskLine()
     {
-        Dictionary<int, TableTaskLineData> _taskLineDic = DataModuleManager._instance.TableTaskLineData_Dictionary;
-        foreach (var key in _taskLineDic.Keys)
+        Dictionary<int, TableTaskLineData> taskLineTable = DataModuleManager._instance.TableTaskLineData_Dictionary;
+        foreach (var key in taskLineTable.Keys)
         {
-            string[] temp = _taskLineDic[key].TaskSequence.Split(',');
+            string[] temp = taskLineTable[key].TaskSequence.Split(',');
             List<int> li = new List<int>();
             foreach (var t in temp)
             {
-                if (t != string.Empty && t != string.Empty)
+                if (t != string.Empty)
                 {
                     li.Add(int.Parse(t));
                 }
             }
 
-            this._taskLineDic.Add(key, li);
+            _taskLineDic.Add(key, li);
             _taskLineIndex.Add(key); //同时记录首任务
         }
     }
